@@ -1,0 +1,8 @@
+namespace Melvoria.IQvitals.VitalsConnection
+{
+    class VitalsData
+    {
+        public VitalsData()
+        {}
+    }
+}
