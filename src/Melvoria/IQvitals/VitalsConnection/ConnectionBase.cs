@@ -282,7 +282,7 @@ namespace Melvoria.IQvitals.VitalsConnection
         private int _ConnectingStateNum = -1;
         public int ConnectingStateNum { get { return _ConnectingStateNum; } }
 
-        protected void SetConnectingState(int connectingStateNum, string connectingState)
+        protected void SetConnectingState(int connectingStateNum, string connectingState = null)
         {
             _ConnectingStateNum = connectingStateNum;
             _ConnectingState = connectingState;

@@ -1,4 +1,3 @@
-using Melvoria.IQconnect.Models;
 using Melvoria.IQvitals.VitalsConnection.Messages;
 using Melvoria.IQvitals.VitalsConnection.Util;
 using Microsoft.Win32;
@@ -230,7 +229,7 @@ namespace Melvoria.IQvitals.VitalsConnection
             m_DeviceStatus.MAP = 0;
             m_DeviceStatus.NIBPDiastolicAlarmOn = false;
             m_DeviceStatus.NIBPMAPAlarmOn = false;
-            m_DeviceStatus.NIBPStatus = StatusMessage.EnumNIBPStatus.OK;
+            m_DeviceStatus.NIBPStatus1 = StatusMessage.EnumNIBPStatus.Ready;
             m_DeviceStatus.NIBPSystolicAlarmOn = false;
             m_DeviceStatus.NIPBComStatus = StatusMessage.EnumOnlineStatus.Online;
             m_DeviceStatus.PerfusionIndex = 0;
@@ -403,7 +402,7 @@ namespace Melvoria.IQvitals.VitalsConnection
                     waitingForNextRead = false;
                     nxtmeasure = DateTime.Now;
                     _AbortNIBP = false;
-                    m_DeviceStatus.NIBPStatus = StatusMessage.EnumNIBPStatus.Measuring;
+                    m_DeviceStatus.NIBPStatus1 = StatusMessage.EnumNIBPStatus.Measuring;
                     m_DeviceStatus.Systolic = 0;
                     m_DeviceStatus.Diastolic = 0;
                     queueReceivedMessage(copyDeviceStatus(m_DeviceStatus.Bytes));
@@ -411,7 +410,7 @@ namespace Melvoria.IQvitals.VitalsConnection
 
                     if (_AbortNIBP)
                     {
-                        m_DeviceStatus.NIBPStatus = StatusMessage.EnumNIBPStatus.CalibrationError;
+                        m_DeviceStatus.NIBPStatus1 = StatusMessage.EnumNIBPStatus.Aborted;
                         return;
                     }
 
@@ -429,21 +428,21 @@ namespace Melvoria.IQvitals.VitalsConnection
                             m_DeviceStatus.Systolic = 110 + m_Random.Next(0, 20);
                             m_DeviceStatus.Diastolic = 70 + m_Random.Next(0, 20);
                             m_DeviceStatus.MAP = m_DeviceStatus.Diastolic + (m_DeviceStatus.Systolic - m_DeviceStatus.Diastolic) / 3;
-                            m_DeviceStatus.NIBPStatus = StatusMessage.EnumNIBPStatus.OK;
+                            m_DeviceStatus.NIBPStatus1 = StatusMessage.EnumNIBPStatus.Ready;
                             queueReceivedMessage(copyDeviceStatus(m_DeviceStatus.Bytes));
                             break;
                         case StatusMessage.EnumDeviceMeasurementStatus.Interval:
-                            m_DeviceStatus.NIBPStatus = StatusMessage.EnumNIBPStatus.Measuring;
+                            m_DeviceStatus.NIBPStatus1 = StatusMessage.EnumNIBPStatus.Measuring;
                             queueReceivedMessage(copyDeviceStatus(m_DeviceStatus.Bytes));
                             waitFor(3000, () => _AbortNIBP);
 
                             if (_AbortNIBP)
                             {
-                                m_DeviceStatus.NIBPStatus = StatusMessage.EnumNIBPStatus.CalibrationError;
+                                m_DeviceStatus.NIBPStatus1 = StatusMessage.EnumNIBPStatus.Aborted;
                                 return;
                             }
 
-                            m_DeviceStatus.NIBPStatus = StatusMessage.EnumNIBPStatus.OK;
+                            m_DeviceStatus.NIBPStatus1 = StatusMessage.EnumNIBPStatus.Ready;
                             m_DeviceStatus.Systolic = 110 + m_Random.Next(0, 20);
                             m_DeviceStatus.Diastolic = 70 + m_Random.Next(0, 20);
                             m_DeviceStatus.MAP = m_DeviceStatus.Diastolic + (m_DeviceStatus.Systolic - m_DeviceStatus.Diastolic) / 3;
@@ -455,14 +454,14 @@ namespace Melvoria.IQvitals.VitalsConnection
 
                             if (_AbortNIBP)
                             {
-                                m_DeviceStatus.NIBPStatus = StatusMessage.EnumNIBPStatus.CalibrationError;
+                                m_DeviceStatus.NIBPStatus1 = StatusMessage.EnumNIBPStatus.Aborted;
                                 return;
                             }
                             break;
                         case StatusMessage.EnumDeviceMeasurementStatus.Continuous:
                             while (!_AbortNIBP)
                             {
-                                m_DeviceStatus.NIBPStatus = StatusMessage.EnumNIBPStatus.OK;
+                                m_DeviceStatus.NIBPStatus1 = StatusMessage.EnumNIBPStatus.Ready;
                                 m_DeviceStatus.Systolic = 110 + m_Random.Next(0, 20);
                                 m_DeviceStatus.Diastolic = 70 + m_Random.Next(0, 20);
                                 m_DeviceStatus.MAP = m_DeviceStatus.Diastolic + (m_DeviceStatus.Systolic - m_DeviceStatus.Diastolic) / 3;
@@ -486,7 +485,7 @@ namespace Melvoria.IQvitals.VitalsConnection
                         case StatusMessage.EnumDeviceMeasurementStatus.Averaging:
                             while (!_AbortNIBP)
                             {
-                                m_DeviceStatus.NIBPStatus = StatusMessage.EnumNIBPStatus.OK;
+                                m_DeviceStatus.NIBPStatus1 = StatusMessage.EnumNIBPStatus.Ready;
                                 systolicValues.Enqueue(110 + m_Random.Next(0, 20));
                                 diastolicValues.Enqueue(70 + m_Random.Next(0, 20));
 
@@ -503,7 +502,7 @@ namespace Melvoria.IQvitals.VitalsConnection
                                 }
                                 else
                                 {
-                                    m_DeviceStatus.NIBPStatus = StatusMessage.EnumNIBPStatus.Measuring;
+                                    m_DeviceStatus.NIBPStatus1 = StatusMessage.EnumNIBPStatus.Measuring;
                                 }
 
                                 NIBPSessionInformationMessage msg = new NIBPSessionInformationMessage();
@@ -521,7 +520,7 @@ namespace Melvoria.IQvitals.VitalsConnection
                     }
 
 
-                    m_DeviceStatus.NIBPStatus = StatusMessage.EnumNIBPStatus.OK;
+                    m_DeviceStatus.NIBPStatus1 = StatusMessage.EnumNIBPStatus.Ready;
                 }
                 catch
                 {
@@ -758,7 +757,7 @@ namespace Melvoria.IQvitals.VitalsConnection
                         waitingForNextRead = false;
                     }
 
-                    m_DeviceStatus.NIBPStatus = StatusMessage.EnumNIBPStatus.CalibrationError;
+                    m_DeviceStatus.NIBPStatus1 = StatusMessage.EnumNIBPStatus.Aborted;
 
                     break;
 

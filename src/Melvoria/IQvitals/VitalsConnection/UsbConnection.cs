@@ -21,6 +21,9 @@ namespace Melvoria.IQvitals.VitalsConnection
         private const string STATE_ScanningDevices = "Scanning USB devices";
         private const string STATE_WaitingForDeviceNotification = "Waiting for new USB device notification";
         private const string STATE_VitalsDeviceFound = "Found IQvitals device";
+
+        /// <summary> Indexes into ConnectingStates; Error has no entry there and always comes with its text. </summary>
+        private new enum ConnectingState { Start, Scanning, WaitingForDevice, Connect, Error }
         #endregion
 
         #region Public Methods
@@ -95,7 +98,7 @@ namespace Melvoria.IQvitals.VitalsConnection
                                     else // data received is not IQvitals protocol message...
                                     {
                                         Debug.WriteLine("Invalid packet received");
-                                        MsgLogger.ForceLog(false, data);
+                                        VitalsConnection.MsgLogger.ForceLog(false, data);
                                     }
                                 }
                                 else

@@ -32,6 +32,9 @@ namespace Melvoria.IQvitals.VitalsConnection
         private Queue<byte[]> _ReceiveQueue = null;
 
         private String _Name;
+
+        /// <summary> The connecting steps, numbered as UsbConnection's ConnectingStates list. </summary>
+        private new enum ConnectingState { Start, Scanning, WaitingForDevice, Connect, Error }
         #endregion
 
         #region Public Methods

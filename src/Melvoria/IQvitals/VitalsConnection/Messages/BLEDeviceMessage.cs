@@ -8,6 +8,8 @@ namespace Melvoria.IQvitals.VitalsConnection.Messages
             AppConnected = 0x01,
             AppDisconnected = 0x02,
             IntervalNotSet = 0x03,
+            Pause = 0x04,
+            Resume = 0x05,
         }
         #endregion
         #region Properties
