@@ -41,6 +41,69 @@ namespace Melvoria.IQvitals.VitalsConnection.Messages
         /// <summary> Message name. Derived classes modify this. </summary>
         public virtual string Name { get { return "Unknown"; } }
 
+        /// <summary>
+        /// Codes of the messages the host sends; each is the first byte of the class that carries
+        /// it, which is what the monitor (and DemoConnection) switches on.
+        /// </summary>
+        public static class TransmitDataType
+        {
+            public const byte GET_ALARM_SETTINGS = 0x61;
+            public const byte SET_ALARM_SETTINGS = 0x41;
+            public const byte GET_BP_INTERVAL = 0x69;
+            public const byte SET_BP_INTERVAL = 0x49;
+            public const byte GET_DEVICE_STATUS = 0x73;
+            public const byte SET_DEVICE_STATUS = 0x53;
+            public const byte GET_GENERAL_SETTINGS = 0x67;
+            public const byte SET_GENERAL_SETTINGS = 0x47;
+            public const byte GET_NIBP_SETTINGS = 0x6E;
+            public const byte SET_NIBP_SETTINGS = 0x4E;
+            public const byte GET_SPO2_SETTINGS = 0x6F;
+            public const byte SET_SPO2_SETTINGS = 0x4F;
+            public const byte GET_TEMP_SETTINGS = 0x68;
+            public const byte SET_TEMP_SETTINGS = 0x48;
+            public const byte GET_WEIGHT_HEIGHT_SETTING = WeightHeightSettingMessage.Request.CODE;
+            public const byte SET_WEIGHT_HEIGHT_SETTING = WeightHeightSettingMessage.CODE;
+            public const byte GET_LIMITS = 0x6C;
+            public const byte GET_VERSION_NUMBER = 0x76;
+            public const byte SET_NIBP_MODE = 0x44;
+            public const byte TAKE_BP_MEASURMENT = 0x62;
+            public const byte ABORT_BP_MEASUREMENT = 0x70;
+            public const byte TRANSMIT_GET_MONITOR_DATA = 0x78;
+            public const byte SET_ALARM_SILENCE_MODE = 0x51;
+            public const byte SET_ALARM_MODE = 0x46;
+            public const byte SET_NIBP_SESSION_INFO = 0x43;
+            public const byte TRANSMIT_ALARM_MESSAGE = 0x45;
+            public const byte SET_PNEU_LEAK = WeightUserInputMessage.CODE;
+            public const byte SET_FILAC = HeightUserInputMessage.CODE;
+            public const byte SET_AVAILABLE_SPO2_MODULETYPE = 0x29;
+            public const byte TRANSMIT_NIBP_ABORT_CAUSE = 0x60;
+        }
+
+        /// <summary> Codes of the messages the monitor sends back. </summary>
+        public static class ReceiveDataType
+        {
+            public const byte SEND_VERSION_NUMBER_NEW = 0x56;
+            public const byte SEND_BP_INTERVAL_TIME = 0x49;
+        }
+
+        /// <summary> The bit-field helpers of BitOperator, for the message classes' fields. </summary>
+        protected static int GetBits(byte that, int startpos, int numbits)
+        {
+            return BitOperator.GetBits(that, startpos, numbits);
+        }
+        protected static T GetBits<T>(byte that, int startpos, int numbits) where T : struct, IConvertible
+        {
+            return BitOperator.GetBits<T>(that, startpos, numbits);
+        }
+        protected static byte SetBits(byte that, int value, int startpos, int numbits)
+        {
+            return BitOperator.SetBits(that, value, startpos, numbits);
+        }
+        protected static byte SetBits<T>(byte that, T value, int startpos, int numbits) where T : struct, IConvertible
+        {
+            return BitOperator.SetBits<T>(that, value, startpos, numbits);
+        }
+
         /// <summary> Construct from the data bytes.</summary>
         /// <param name="msg"> Data bytes for a message.</param>
         public VitalsMessage(byte[] msg)
