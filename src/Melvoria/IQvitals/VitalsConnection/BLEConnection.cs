@@ -261,6 +261,7 @@ namespace Melvoria.IQvitals.VitalsConnection
                 {
                     m.Setting = (pause ? BLEDeviceMessage.SettingEnum.Pause : BLEDeviceMessage.SettingEnum.Resume);
                 };
+                SendMessage(m);
             }
         }
 
@@ -290,6 +291,9 @@ namespace Melvoria.IQvitals.VitalsConnection
                 if (bleConnector.FindDevice())
                 {
                     _BLEConnector = bleConnector;
+                    // A search after the dongle was lost finds the same connector: subscribe once.
+                    _BLEConnector.MessageReceived -= BLEConnector_MessageReceived;
+                    _BLEConnector.StateChanged -= BLEConnector_StateChanged;
                     _BLEConnector.MessageReceived += BLEConnector_MessageReceived;
                     _BLEConnector.StateChanged += BLEConnector_StateChanged;
                     return true;
