@@ -225,8 +225,8 @@ namespace Melvoria.IQvitals.VitalsConnection
                                 break;
                         }
                     }
-                    else
-                        Thread.Sleep(0);
+                    else    // a bare yield let this loop retake the lock, held through each read, before a writer got it
+                        Thread.Sleep(1);
                 }
             }
             // no action necessary - normal shutdown
