@@ -1,0 +1,85 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using Melvoria.IQvitals.VitalsConnection;
+using Melvoria.IQvitals.VitalsConnection.Messages;
+using Xunit;
+
+// The links share static state (the message logger, the BLE connector, the registry), so the tests
+// run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Joins a VitalsConnection as a host does and records, in order, the states, errors and messages
+/// (made with VitalsMessage.Make) that it reports.
+/// </summary>
+class Host : IDisposable
+{
+    public readonly VitalsConnection Vitals = new VitalsConnection();
+    private readonly List<object> _Reports = new List<object>();
+    private int _Next;
+
+    public Host(bool demo = true)
+    {
+        Vitals.ConnectToDemo = demo;
+        Vitals.StateChanged += state => Add(state);
+        Vitals.ReportError += error => Add(error);
+        Vitals.MessageReceived += msg => Add(VitalsMessage.Make(msg));
+    }
+
+    private void Add(object report)
+    {
+        lock (_Reports)
+        {
+            _Reports.Add(report);
+            Monitor.PulseAll(_Reports);
+        }
+    }
+
+    /// <summary> Connects and waits for Connecting, then Connected. </summary>
+    public Host Connected(int seconds = 5)
+    {
+        Vitals.Connect();
+        WaitFor<ConnectionState>(s => s == ConnectionState.Connecting);
+        WaitFor<ConnectionState>(s => s == ConnectionState.Connected, seconds);
+        return this;
+    }
+
+    /// <summary> The first report of type T after the last one found that passes match, or null. </summary>
+    public object Find<T>(Func<T, bool> match, int seconds)
+    {
+        DateTime end = DateTime.Now.AddSeconds(seconds);
+        lock (_Reports)
+        {
+            while (true)
+            {
+                for (; _Next < _Reports.Count; _Next++)
+                    if (_Reports[_Next] is T report && (match == null || match(report)))
+                        return _Reports[_Next++];
+                TimeSpan left = end - DateTime.Now;
+                if (left <= TimeSpan.Zero)
+                    return null;
+                Monitor.Wait(_Reports, left);
+            }
+        }
+    }
+
+    public T WaitFor<T>(Func<T, bool> match = null, int seconds = 5)
+    {
+        object report = Find(match, seconds);
+        Assert.True(report != null, "no " + typeof(T).Name + " as expected within " + seconds + " s");
+        return (T)report;
+    }
+
+    /// <summary> Sends the message and waits for the reply that passes match. </summary>
+    public T Ask<T>(VitalsMessage msg, Func<T, bool> match = null) where T : VitalsMessage
+    {
+        Vitals.SendMessage(msg.Bytes);
+        return WaitFor(match);
+    }
+
+    public void Dispose()
+    {
+        Vitals.Terminate();
+    }
+}
