@@ -89,10 +89,12 @@ public class DemoTests
     }
 
     [Fact]
-    public void SpotMeasurementGivesMeasuringThenAResult()
+    public void ModeSwitchesAndASpotMeasurementGivesMeasuringThenAResult()
     {
         using (var host = new Host().Connected())
         {
+            host.Ask<StatusMessage>(new NIBPModeMessage { NIBPMode = NIBPSessionInformationMessage.Mode.INTERVAL },
+                m => m.DeviceMeasurementStatus == StatusMessage.EnumDeviceMeasurementStatus.Interval);
             host.Ask<StatusMessage>(new NIBPModeMessage { NIBPMode = NIBPSessionInformationMessage.Mode.SPOT },
                 m => m.DeviceMeasurementStatus == StatusMessage.EnumDeviceMeasurementStatus.Spot);
             host.Ask<StatusMessage>(new BPMeasurementMessage.Request(), m => m.NIBPStatus1 == StatusMessage.EnumNIBPStatus.Measuring);
@@ -105,15 +107,14 @@ public class DemoTests
     }
 
     [Fact]
-    public void AbortStopsTheMeasurementAndModeSwitches()
+    public void AbortStopsTheMeasurementBeforeAResult()
     {
         using (var host = new Host().Connected())
         {
             host.Ask<StatusMessage>(new BPMeasurementMessage.Request(), m => m.NIBPStatus1 == StatusMessage.EnumNIBPStatus.Measuring);
             host.Vitals.SendMessage(new BPMeasurementAbortMessage.Request());
-            StatusMessage status = host.Ask<StatusMessage>(new NIBPModeMessage { NIBPMode = NIBPSessionInformationMessage.Mode.INTERVAL },
-                m => m.DeviceMeasurementStatus == StatusMessage.EnumDeviceMeasurementStatus.Interval);
-            Assert.Equal(StatusMessage.EnumNIBPStatus.Aborted, status.NIBPStatus1);
+            host.Ask<StatusMessage>(new NIBPModeMessage { NIBPMode = NIBPSessionInformationMessage.Mode.SPOT },
+                m => m.DeviceMeasurementStatus == StatusMessage.EnumDeviceMeasurementStatus.Spot && m.NIBPStatus1 == StatusMessage.EnumNIBPStatus.Aborted);
             Assert.Null(host.Find<StatusMessage>(m => m.Systolic > 0, 10));
         }
     }
