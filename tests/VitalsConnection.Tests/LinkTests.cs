@@ -46,7 +46,10 @@ public class LinkTests
                 {
                     for (; _Next < _Lines.Count; _Next++)
                         if (_Lines[_Next] != null && _Lines[_Next].StartsWith(text))
-                            return ++_Next > 0;
+                        {
+                            _Next++;
+                            return true;
+                        }
                     TimeSpan left = end - DateTime.Now;
                     if (left <= TimeSpan.Zero)
                         return false;
