@@ -16,24 +16,14 @@ using Xunit;
 class Host : IDisposable
 {
     public readonly VitalsConnection Vitals = new VitalsConnection();
-    private readonly List<object> _Reports = new List<object>();
-    private int _Next;
+    private readonly Reports _Reports = new Reports();
 
     public Host(bool demo = true)
     {
         Vitals.ConnectToDemo = demo;
-        Vitals.StateChanged += state => Add(state);
-        Vitals.ReportError += error => Add(error);
-        Vitals.MessageReceived += msg => Add(VitalsMessage.Make(msg));
-    }
-
-    private void Add(object report)
-    {
-        lock (_Reports)
-        {
-            _Reports.Add(report);
-            Monitor.PulseAll(_Reports);
-        }
+        Vitals.StateChanged += state => _Reports.Add(state);
+        Vitals.ReportError += error => _Reports.Add(error);
+        Vitals.MessageReceived += msg => _Reports.Add(VitalsMessage.Make(msg));
     }
 
     /// <summary> Connects and waits for Connecting, then Connected. </summary>
@@ -48,20 +38,7 @@ class Host : IDisposable
     /// <summary> The first report of type T after the last one found that passes match, or null. </summary>
     public object Find<T>(Func<T, bool> match, int seconds)
     {
-        DateTime end = DateTime.Now.AddSeconds(seconds);
-        lock (_Reports)
-        {
-            while (true)
-            {
-                for (; _Next < _Reports.Count; _Next++)
-                    if (_Reports[_Next] is T report && (match == null || match(report)))
-                        return _Reports[_Next++];
-                TimeSpan left = end - DateTime.Now;
-                if (left <= TimeSpan.Zero)
-                    return null;
-                Monitor.Wait(_Reports, left);
-            }
-        }
+        return _Reports.Find(r => r is T report && (match == null || match(report)), seconds);
     }
 
     public T WaitFor<T>(Func<T, bool> match = null, int seconds = 5)
@@ -81,5 +58,47 @@ class Host : IDisposable
     public void Dispose()
     {
         Vitals.Terminate();
+    }
+}
+
+/// <summary> Reports in the order they arrive, searched forward from the last one found. </summary>
+class Reports
+{
+    private readonly List<object> _Items = new List<object>();
+    private int _Next;
+
+    public void Add(object item)
+    {
+        lock (_Items)
+        {
+            _Items.Add(item);
+            Monitor.PulseAll(_Items);
+        }
+    }
+
+    /// <summary> Waits for the first report after the last one found that passes match, or null. </summary>
+    public object Find(Func<object, bool> match, int seconds)
+    {
+        DateTime end = DateTime.Now.AddSeconds(seconds);
+        lock (_Items)
+        {
+            while (true)
+            {
+                for (; _Next < _Items.Count; _Next++)
+                    if (match(_Items[_Next]))
+                        return _Items[_Next++];
+                TimeSpan left = end - DateTime.Now;
+                if (left <= TimeSpan.Zero)
+                    return null;
+                Monitor.Wait(_Items, left);
+            }
+        }
+    }
+
+    /// <summary> Lists every report so far, for an assertion's message. </summary>
+    public override string ToString()
+    {
+        lock (_Items)
+            return string.Join("\n", _Items);
     }
 }

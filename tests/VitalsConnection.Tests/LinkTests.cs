@@ -1,8 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Threading;
 using Melvoria.IQvitals.VitalsConnection;
 using Melvoria.IQvitals.VitalsConnection.Messages;
 using Xunit;
@@ -16,8 +14,7 @@ public class LinkTests
     private class Child : IDisposable
     {
         private readonly Process _Process;
-        private readonly List<string> _Lines = new List<string>();
-        private int _Next;
+        private readonly Reports _Lines = new Reports();
 
         public Child(string program, string arguments, string preload = null)
         {
@@ -31,7 +28,7 @@ public class LinkTests
             if (preload != null)
                 start.EnvironmentVariables["LD_PRELOAD"] = preload;
             _Process = Process.Start(start);
-            _Process.OutputDataReceived += (sender, e) => { lock (_Lines) { _Lines.Add(e.Data); Monitor.PulseAll(_Lines); } };
+            _Process.OutputDataReceived += (sender, e) => _Lines.Add(e.Data);
             _Process.BeginOutputReadLine();
         }
 
@@ -40,28 +37,13 @@ public class LinkTests
         /// <summary> Waits for a line, after the last one found, that starts with text. </summary>
         public bool Sees(string text, int seconds = 10)
         {
-            DateTime end = DateTime.Now.AddSeconds(seconds);
-            lock (_Lines)
-                while (true)
-                {
-                    for (; _Next < _Lines.Count; _Next++)
-                        if (_Lines[_Next] != null && _Lines[_Next].StartsWith(text))
-                        {
-                            _Next++;
-                            return true;
-                        }
-                    TimeSpan left = end - DateTime.Now;
-                    if (left <= TimeSpan.Zero)
-                        return false;
-                    Monitor.Wait(_Lines, left);
-                }
+            return _Lines.Find(line => line is string s && s.StartsWith(text), seconds) != null;
         }
 
         /// <summary> Lists every line so far, for an assertion's message. </summary>
         public override string ToString()
         {
-            lock (_Lines)
-                return string.Join("\n", _Lines);
+            return _Lines.ToString();
         }
 
         /// <summary> Ends the example with end of input, and the dongle with SIGTERM, so it removes its link. </summary>
