@@ -4,6 +4,7 @@
  *   a line of hex digits   sends those bytes as a message
  *   command TEXT           Command(TEXT)
  *   pause on|off, log on|off, flush, terminate, connect
+ * A line that throws prints the exception's message.
  * End of input terminates the connection and exits.
  */
 using System;
@@ -30,30 +31,30 @@ class Program
         while ((line = Console.ReadLine()) != null)
         {
             line = line.Trim();
-            if (line.StartsWith("command "))
-                vitals.Command(line.Substring("command ".Length));
-            else if (line == "pause on" || line == "pause off")
-                vitals.Pause(line == "pause on");
-            else if (line == "log on" || line == "log off")
-                vitals.Logging = line == "log on";
-            else if (line == "flush")
-                vitals.FlushSendQueue();
-            else if (line == "terminate")
-                vitals.Terminate();
-            else if (line == "connect")
-                vitals.Connect();
-            else if (line.Length > 0)
+            try
             {
-                try
+                if (line.StartsWith("command "))
+                    vitals.Command(line.Substring("command ".Length));
+                else if (line == "pause on" || line == "pause off")
+                    vitals.Pause(line == "pause on");
+                else if (line == "log on" || line == "log off")
+                    vitals.Logging = line == "log on";
+                else if (line == "flush")
+                    vitals.FlushSendQueue();
+                else if (line == "terminate")
+                    vitals.Terminate();
+                else if (line == "connect")
+                    vitals.Connect();
+                else if (line.Length > 0)
                 {
                     var msg = new VitalsMessage(new byte[line.Length / 2]);
                     msg.Hex = line;
                     vitals.SendMessage(msg.Bytes);
                 }
-                catch (Exception ex)
-                {
-                    Console.WriteLine(ex.Message);
-                }
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
             }
         }
         vitals.Terminate();
