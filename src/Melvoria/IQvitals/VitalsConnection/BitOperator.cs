@@ -21,7 +21,8 @@ namespace Melvoria.IQvitals.VitalsConnection
         }
         public static T GetBits<T>(this byte that, int startpos, int numbits) where T : struct, System.IConvertible
         {
-            return (T)(object)GetBits(that, startpos, numbits);
+            int value = GetBits(that, startpos, numbits);
+            return (T)(typeof(T).IsEnum ? System.Enum.ToObject(typeof(T), value) : System.Convert.ChangeType(value, typeof(T)));
         }
         #endregion
 

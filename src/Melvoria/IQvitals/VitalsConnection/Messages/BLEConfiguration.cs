@@ -27,7 +27,7 @@ namespace Melvoria.IQvitals.VitalsConnection.Messages
             if (TransmitPower == dBm.dBm_minus_23) power = -23;
             else if (TransmitPower == dBm.dBm_minus_6) power = -6;
             else if (TransmitPower == dBm.dBm_0) power = 0;
-            else if (TransmitPower == dBm.dBm_4) power = 0;
+            else if (TransmitPower == dBm.dBm_4) power = 4;
             return power - Attenuation;
         }
         public void FromDb(int db)

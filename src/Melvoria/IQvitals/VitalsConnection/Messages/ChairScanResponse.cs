@@ -53,6 +53,7 @@ namespace Melvoria.IQvitals.VitalsConnection.Messages
                     }
 					while (i < 26) _Msg[i++] = 0x20;
                     _Msg[i] = 0x00;
+                    _ChairName = null;
 				}
             }
         }
@@ -70,6 +71,7 @@ namespace Melvoria.IQvitals.VitalsConnection.Messages
             set
             {
                 Array.Copy(value, 0, _Msg, 27, 6);
+                _MAC_ADDR = null;
             }
         }
         public int RSSI_Bars
@@ -94,17 +96,17 @@ namespace Melvoria.IQvitals.VitalsConnection.Messages
                 else if (value == 2)
                 {
                     _Msg[33] = (byte)(_Msg[33] | 0x80);
-                    _Msg[33] = (byte)(_Msg[33] | (_Msg[33] & 0x00));
+                    _Msg[33] = (byte)(_Msg[33] & ~0x40);
                 }
                 else if (value == 1)
                 {
-                    _Msg[33] = (byte)(_Msg[33] | (_Msg[33] & 0x00));
+                    _Msg[33] = (byte)(_Msg[33] & ~0x80);
                     _Msg[33] = (byte)(_Msg[33] | 0x40);
                 }
                 else
                 {
-                    _Msg[33] = (byte)(_Msg[33] | (_Msg[33] & 0x00));
-                    _Msg[33] = (byte)(_Msg[33] | (_Msg[33] & 0x00));
+                    _Msg[33] = (byte)(_Msg[33] & ~0x80);
+                    _Msg[33] = (byte)(_Msg[33] & ~0x40);
                 }
             }
         }
@@ -116,7 +118,7 @@ namespace Melvoria.IQvitals.VitalsConnection.Messages
             }
             set
             {
-                _Msg[33] = (byte)(_Msg[33] | ((value ? 1 : 0) << 5));
+                _Msg[33] = (byte)((_Msg[33] & ~0x20) | ((value ? 1 : 0) << 5));
             }
         }
         private string _ChairName = null;

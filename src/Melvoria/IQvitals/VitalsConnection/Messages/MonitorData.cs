@@ -41,8 +41,8 @@ namespace Melvoria.IQvitals.VitalsConnection.Messages
         }
         public Int32 Month10
         {
-            get { return GetBits(_Msg[2],5,2); }
-            set { _Msg[2] = SetBits(_Msg[2], value, 5, 2); }
+            get { return GetBits(_Msg[2], 4, 1); }
+            set { _Msg[2] = SetBits(_Msg[2], value, 4, 1); }
         }
         public Int32 Month1
         {
@@ -52,8 +52,8 @@ namespace Melvoria.IQvitals.VitalsConnection.Messages
         public Int32 Month { get { return Month1+(Month10*10);}}
         public Int32 Date10
         {
-            get { return GetBits(_Msg[3], 4, 1); }
-            set { _Msg[3] = SetBits(_Msg[3], value, 4, 1); }
+            get { return GetBits(_Msg[3], 4, 2); }
+            set { _Msg[3] = SetBits(_Msg[3], value, 4, 2); }
         }
         public Int32 Date1
         {

@@ -16,8 +16,8 @@ namespace Melvoria.IQvitals.VitalsConnection.Messages
 
         public TemperatureType DefaultTemperatureType
 		{
-			get { return BitOperator.GetBits<TemperatureType>(_Msg[1], 7, 8); }
-            set { _Msg[1] = BitOperator.SetBits<TemperatureType>(_Msg[1], value, 7, 8); }
+			get { return BitOperator.GetBits<TemperatureType>(_Msg[1], 0, 8); }
+            set { _Msg[1] = BitOperator.SetBits<TemperatureType>(_Msg[1], value, 0, 8); }
 		}
 
 		public class Request : VitalsMessage

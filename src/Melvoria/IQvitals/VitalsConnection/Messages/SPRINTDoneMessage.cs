@@ -15,14 +15,14 @@ namespace Melvoria.IQvitals.VitalsConnection.Messages
 
         public int FirstButton
         {
-            get { return BitOperator.GetBits(_Msg[2], 0, 8); }
-            set { _Msg[2] = BitOperator.SetBits(_Msg[2], value, 0, 8); }
+            get { return _Msg[2] + (_Msg[3] << 8); }
+            set { _Msg[2] = (byte)(value & 0xFF); _Msg[3] = (byte)(value >> 8); }
         }
 
         public int SecondButton
         {
-            get { return BitOperator.GetBits(_Msg[4], 0, 8); }
-            set { _Msg[4] = BitOperator.SetBits(_Msg[4], value, 0, 8); }
+            get { return _Msg[4] + (_Msg[5] << 8); }
+            set { _Msg[4] = (byte)(value & 0xFF); _Msg[5] = (byte)(value >> 8); }
         }
 
         public override string Name

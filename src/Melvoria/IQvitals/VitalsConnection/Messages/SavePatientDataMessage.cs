@@ -26,7 +26,7 @@ namespace Melvoria.IQvitals.VitalsConnection.Messages
         }
 
         public SavePatientDataMessage()
-            : base(new byte[2])
+            : base(new byte[13])
         {
             _Msg[0] = (byte)'e';
         }

@@ -33,11 +33,11 @@ namespace Melvoria.IQvitals.VitalsConnection.Messages
 		{
 			set
 			{
-				_Msg[1] = BitOperator.SetBits<TableStatusEnum>(_Msg[1], value, 2, 2);
+				_Msg[1] = BitOperator.SetBits<TableStatusEnum>(_Msg[1], value, 2, 3);
 			}
 			get
 			{
-				return BitOperator.GetBits<TableStatusEnum>(_Msg[1], 2, 2);
+				return BitOperator.GetBits<TableStatusEnum>(_Msg[1], 2, 3);
 			}
 		}
 
