@@ -1,6 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using Melvoria.IQvitals.VitalsConnection;
 using Melvoria.IQvitals.VitalsConnection.Messages;
 using Xunit;
@@ -104,6 +107,14 @@ public class LinkTests
     }
 
     [Fact]
+    public void ALinkNotStartedQueuesAMessageAndAFlushWithWaitReturns()
+    {
+        var demo = new DemoConnection();
+        demo.SendMessage(new GeneralSettingMessage.Request().Bytes);
+        Assert.True(Task.Run(() => demo.FlushSendQueue(true)).Wait(2000));
+    }
+
+    [Fact]
     public void VirtualChannelConnectsCarriesMessagesAndFollowsOutOfBandMessages()
     {
         Environment.SetEnvironmentVariable("MELVORIA_THINCLIENT", "RDP");
@@ -122,6 +133,18 @@ public class LinkTests
                 host.Vitals.SendMessage(new byte[] { 0xFF, (byte)'R', 0, 0 });
                 host.WaitFor<ConnectionState>(s => s == ConnectionState.Connecting);
                 Assert.Equal("", host.Vitals.ConnectionType);
+                // A Terminate in the 500 ms pause before a dropped link is restarted cancels the restart.
+                host.Vitals.Terminate();
+                host.Connected();
+                ConnectionBase channel = host.Vitals.Connections.Last();
+                host.Vitals.SendMessage(new byte[] { 0xFF, (byte)'D', 0, 0 });
+                // The channel's worker goes back to Connecting until the drop stops every candidate.
+                SpinWait.SpinUntil(() => channel.State == ConnectionState.Connecting, 2000);
+                SpinWait.SpinUntil(() => channel.State == ConnectionState.Disconnected, 2000);
+                Thread.Sleep(200);
+                host.Vitals.Terminate();
+                host.WaitFor<ConnectionState>(s => s == ConnectionState.Disconnected);
+                Assert.Null(host.Find<ConnectionState>(s => s == ConnectionState.Connecting, 1));
             }
         }
         finally

@@ -126,7 +126,7 @@ namespace Melvoria.IQvitals.VitalsConnection
         {
             StringBuilder hex = new StringBuilder(ba.Length * 2);
             foreach (byte b in ba)
-                hex.AppendFormat("{0:c} ", b);
+                hex.AppendFormat("{0} ", (char)b);
             return hex.ToString();
         }
         protected static string ByteArrayToHexString(byte[] ba)

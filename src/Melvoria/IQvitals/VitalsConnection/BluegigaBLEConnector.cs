@@ -351,13 +351,13 @@ namespace Melvoria.IQvitals.VitalsConnection
                                         _This.FireStateChanged(BLEConnectorStateEnum.NOTFOUND);
                                         return;
                                     }
+                                    kickoffRead();
                                 }
                                 catch (Exception)
                                 {
                                     FireStateChanged(BLEConnectorStateEnum.NOTFOUND);
                                     return;
                                 }
-                                kickoffRead();
                             }, null);
                         }
                     });

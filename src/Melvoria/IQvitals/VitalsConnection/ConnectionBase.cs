@@ -43,7 +43,7 @@ namespace Melvoria.IQvitals.VitalsConnection
             m_Terminate = false;
             m_Running = false;
             m_SendQueue = new Queue<byte[]>();
-            m_Event = null;
+            m_Event = new AutoResetEvent(false);
             m_Thread = null;
         }
         ~ConnectionBase()
@@ -58,7 +58,7 @@ namespace Melvoria.IQvitals.VitalsConnection
             if (m_Running)
             {
                 Terminate();
-                Thread.Sleep(50);
+                m_Thread.Join();
             }
 
             lock (this)
@@ -124,14 +124,14 @@ namespace Melvoria.IQvitals.VitalsConnection
                         isEmpty = (m_SendQueue.Count == 0);
                     }
                     Thread.Sleep(0);
-                } while (!isEmpty);
+                } while (!isEmpty && State == ConnectionState.Connected);
             }
         }
 
         private void ProcessLoop()
         {
             m_Running = true;
-            m_Event = new AutoResetEvent(false);
+            m_Event.Reset();
 
             ProcessThreadStart();
 
@@ -180,7 +180,11 @@ namespace Melvoria.IQvitals.VitalsConnection
                         try
                         {
                             if (TrySendMessage(sendMessage))
-                                m_SendQueue.Dequeue();
+                                lock (this)
+                                {
+                                    if (m_SendQueue.Count > 0 && m_SendQueue.Peek() == sendMessage)
+                                        m_SendQueue.Dequeue();
+                                }
                             _LastSendTime = DateTime.Now;
                         }
                         catch

@@ -28,7 +28,10 @@ namespace Melvoria.IQvitals.VitalsConnection
 
         [DllImport("vdp_rdpvcbridge.dll", SetLastError = true)]
         public static extern bool VDP_VirtualChannelQuery
-            (IntPtr channelHandle, int wfVirtualClass, ref byte[] buffer, ref int bytesRead);
+            (IntPtr channelHandle, int wfVirtualClass, out IntPtr buffer, out int bytesRead);
+
+        [DllImport("vdp_rdpvcbridge.dll")]
+        public static extern void VDP_FreeMemory(IntPtr memory);
 
         [DllImport("vdp_rdpvcbridge.dll")]
         public static extern bool VDP_IsViewSession(System.Int32 sessionId);

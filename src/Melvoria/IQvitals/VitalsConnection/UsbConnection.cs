@@ -72,13 +72,14 @@ namespace Melvoria.IQvitals.VitalsConnection
                 if (_HidDevice != null)
                 {
                     // Kick off a asynch task to read the USB stream
+                    var stream = _HidStream;
                     Task.Run(() =>
                     {
-                        while (!m_Terminate && _HidStream != null)
+                        while (!m_Terminate && _HidStream == stream)
                         {
                             try
                             {
-                                var data = _HidStream.Read();
+                                var data = stream.Read();
 
                                 if (data != null)
                                 {
@@ -116,6 +117,8 @@ namespace Melvoria.IQvitals.VitalsConnection
                                 //   due to the disconnect and will attempt to reconnect shortly.                    
                                 lock(this)
                                 {
+                                    if (_HidStream != stream)
+                                        return;     // a disconnect closed this stream; a newer one may be open
                                     if (_HidStream != null)
                                     {
                                         _HidStream.Close();
@@ -201,7 +204,7 @@ namespace Melvoria.IQvitals.VitalsConnection
                     return false;
                 }
             }
-            return true;
+            return false;
         }
         #endregion
 

@@ -62,10 +62,12 @@ namespace Melvoria.IQvitals.VitalsConnection
                                 return;
                             }
                         }
-                        else        // we have a connection...
+                        // we have a connection...
                         {
                             byte[] msg = MakeOutOfBandMsg('C');  // Send 'C'onnect message
                             var result = WriteMessageToIQPath(msg);
+                            if (!result)
+                                CloseVirtualChannel();
                             System.Threading.Thread.Sleep(10);
                         }
                     }
@@ -158,7 +160,7 @@ namespace Melvoria.IQvitals.VitalsConnection
                     return WriteMessageToIQPath(msg);
                 }
             }
-            return true;
+            return false;
         }
         #endregion
 

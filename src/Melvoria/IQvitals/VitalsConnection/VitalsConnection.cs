@@ -65,7 +65,7 @@ namespace Melvoria.IQvitals.VitalsConnection
                                 // The name comes from the current time, so enabling logging again
                                 // within the same second gives the same file name and appends to
                                 // that file.
-                                _logfilename += @"\" + System.DateTime.Now.ToString("yyyyMMddmmhhss") + ".log";
+                                _logfilename += @"\" + System.DateTime.Now.ToString("yyyyMMddHHmmss") + ".log";
                             }
                         }
                     }
@@ -419,7 +419,9 @@ namespace Melvoria.IQvitals.VitalsConnection
                                 envtype = rmk.GetValue(thincli, "").ToString();
                                 if (!envoptions.Contains(envtype.ToUpper())) envtype = "";
                             }
+                            rmk.Close();
                         }
+                        rkey.Close();
                     }
                 }
                 catch
@@ -539,7 +541,7 @@ namespace Melvoria.IQvitals.VitalsConnection
         /// <summary>
         /// Flush the send queue of any messages not sent
         /// </summary>
-        /// <param name="wait">true forces a wait until empty queue even if a thread does otherwise lock progress</param>
+        /// <param name="wait">true forces a wait until empty queue even if a thread does otherwise lock progress, or until the link drops</param>
         public void FlushSendQueue(bool wait = false)
         {
             if ((_Connection != null) && (_Connection.State == ConnectionState.Connected))
@@ -592,13 +594,13 @@ namespace Melvoria.IQvitals.VitalsConnection
                             connection.Terminate();
                     }
                     // Reconnection runs off the event thread after a 500 ms pause. It checks
-                    // _Disconnecting first, so a Terminate called before the task starts cancels
+                    // _Disconnecting after the pause, so a Terminate called before then cancels
                     // the restart.
                     Task.Run(() =>
                     {
+                        System.Threading.Thread.Sleep(500);
                         if (_Disconnecting)
                             return;
-                        System.Threading.Thread.Sleep(500);
                         fireStateChanged(ConnectionState.Connecting);
                         lock (_ConnectionsList)
                         {

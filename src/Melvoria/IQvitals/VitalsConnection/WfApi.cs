@@ -26,6 +26,8 @@ namespace Melvoria.IQvitals.VitalsConnection
         public static extern bool WFVirtualChannelPurgeOutput(IntPtr channelHandle);
         [DllImport("WfApi.dll", SetLastError = true)]
         public static extern bool WFVirtualChannelQuery
-            (IntPtr channelHandle, int wfVirtualClass, ref byte[] buffer, ref int bytesRead);
+            (IntPtr channelHandle, int wfVirtualClass, out IntPtr buffer, out int bytesRead);
+        [DllImport("WfApi.dll")]
+        public static extern void WFFreeMemory(IntPtr memory);
     }
 }

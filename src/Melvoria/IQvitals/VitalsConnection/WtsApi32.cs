@@ -32,6 +32,9 @@ namespace Melvoria.IQvitals.VitalsConnection
 
         [DllImport("Wtsapi32.dll", SetLastError = true)]
         public static extern bool WTSVirtualChannelQuery
-            (IntPtr channelHandle, int wtsVirtualClass, ref byte[] buffer, ref int bytesRead);
+            (IntPtr channelHandle, int wtsVirtualClass, out IntPtr buffer, out int bytesRead);
+
+        [DllImport("Wtsapi32.dll")]
+        public static extern void WTSFreeMemory(IntPtr memory);
     }
 }
