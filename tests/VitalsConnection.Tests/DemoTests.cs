@@ -36,7 +36,7 @@ public class DemoTests
             host.Ask<StatusMessage>(weight, m => m.Bytes[13] == weight.Bytes[1] && m.Bytes[14] == weight.Bytes[2]);
             var height = new HeightUserInputMessage { Height = 175.5f };
             host.Ask<StatusMessage>(height, m => m.Bytes.Skip(15).Take(4).SequenceEqual(height.Bytes.Skip(1)));
-            host.Ask<StatusMessage>(new StatusMessage.Request(), m => m.WeightValue == 100 && m.Systolic == 0);
+            host.Ask<StatusMessage>(new StatusMessage.Request(), m => m.Bytes[13] == weight.Bytes[1] && m.Bytes[14] == weight.Bytes[2]);
             host.Ask<VersionMessage>(new VersionMessage.Request(VersionMessage.EnumBoardID.NIBP),
                 m => m.MessageType == 0x56 && m.BoardID == VersionMessage.EnumBoardID.NIBP);
             host.Ask<VitalsMessage>(new NIBPIntervalTimeMessage.Request(), m => m.MessageType == 0x49 && m.Bytes[1] == 15);
@@ -98,7 +98,9 @@ public class DemoTests
             host.Ask<StatusMessage>(new NIBPModeMessage { NIBPMode = NIBPSessionInformationMessage.Mode.SPOT },
                 m => m.DeviceMeasurementStatus == StatusMessage.EnumDeviceMeasurementStatus.Spot);
             host.Ask<StatusMessage>(new BPMeasurementMessage.Request(), m => m.NIBPStatus1 == StatusMessage.EnumNIBPStatus.Measuring);
+            host.Ask<StatusMessage>(new BPMeasurementMessage.Request(), m => m.NIBPStatus1 == StatusMessage.EnumNIBPStatus.Measuring);
             StatusMessage result = host.WaitFor<StatusMessage>(m => m.Systolic > 0, 12);
+            Assert.Null(host.Find<StatusMessage>(m => m.Systolic > 0, 3));
             Assert.Equal(StatusMessage.EnumNIBPStatus.Ready, result.NIBPStatus1);
             Assert.InRange(result.Systolic, 110, 129);
             Assert.InRange(result.Diastolic, 70, 89);
@@ -128,6 +130,10 @@ public class DemoTests
             host.WaitFor<StatusMessage>(m => m.SpO2SensorOffPatient && m.HeartRate == 0 && m.SpO2 == 0);
             host.Vitals.Command("ReadingMethod:Linear");
             host.WaitFor<NIBPSettingsMessage>(m => m.NIBPReadingMethod == NIBPSettingsMessage.ReadingMethodEnum.Linear);
+            host.Vitals.Command("AlarmSilence ON Disabled");
+            host.WaitFor<AlarmSilenceMessage>(m => m.AlarmModeState == AlarmSilenceMessage.Mode.AUDIBLE);
+            host.Vitals.Command("Alarm Feature Disabled");
+            host.WaitFor<AlarmSettingsMessage>(m => !m.AlarmsFeature);
         }
     }
 

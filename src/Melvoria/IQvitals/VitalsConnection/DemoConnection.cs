@@ -62,6 +62,8 @@ namespace Melvoria.IQvitals.VitalsConnection
 
         int BP_INTERVAL_TIME = 15;
         bool _AbortNIBP = false;
+        int _BPRun = 0;
+        int _SpO2Run = 0;
 
 
 
@@ -81,7 +83,7 @@ namespace Melvoria.IQvitals.VitalsConnection
 
         AlarmSettingsMessage AlarmSettings;
 
-        AlarmSilenceMessage AlarmSilence;
+        AlarmSilenceMessage AlarmSilence = new AlarmSilenceMessage();
         TemperatureSettingMessage TempSettings;
 
         readonly Random m_Random = new Random();
@@ -119,6 +121,7 @@ namespace Melvoria.IQvitals.VitalsConnection
                 NIBPSettings = new NIBPSettingsMessage(nibp);
                 _general = new GeneralSettingMessage(general);
                 TempSettings = new TemperatureSettingMessage(temp);
+                AlarmSettings = new AlarmSettingsMessage(aa);
 
                 return true;
             }
@@ -139,6 +142,7 @@ namespace Melvoria.IQvitals.VitalsConnection
                 {
 
                     byte[] data = (byte[])rk.GetValue(defaultSetting);
+                    rk.Close();
                     return data;
                 }
                 return null;
@@ -163,7 +167,10 @@ namespace Melvoria.IQvitals.VitalsConnection
                     rk = rkBase.CreateSubKey("Software\\Melvoria\\IQvitals");
 
                 if (rk != null)
+                {
                     rk.SetValue(name, value);
+                    rk.Close();
+                }
             }
             catch (Exception exception)
             {
@@ -182,6 +189,7 @@ namespace Melvoria.IQvitals.VitalsConnection
             SetGeneralSettings();
             SetNIBPSettings();
             SetTempSettings();
+            SetAlarmSettings(AlarmSettingsMessage.AlarmModeEnum.Adult);
         }
         void SetWeightHeightSettings()
         {
@@ -395,6 +403,9 @@ namespace Melvoria.IQvitals.VitalsConnection
 
         void measureBP()
         {
+            // A newer measurement ends this one quietly, as a terminate does.
+            int run = Interlocked.Increment(ref _BPRun);
+            Func<bool> aborted = () => { if (run != _BPRun) throw new TerminatedException(); return _AbortNIBP; };
             var th = Task.Run(() =>
             {
                 try
@@ -406,9 +417,9 @@ namespace Melvoria.IQvitals.VitalsConnection
                     m_DeviceStatus.Systolic = 0;
                     m_DeviceStatus.Diastolic = 0;
                     queueReceivedMessage(copyDeviceStatus(m_DeviceStatus.Bytes));
-                    waitFor(8000, () => _AbortNIBP);
+                    waitFor(8000, aborted);
 
-                    if (_AbortNIBP)
+                    if (aborted())
                     {
                         m_DeviceStatus.NIBPStatus1 = StatusMessage.EnumNIBPStatus.Aborted;
                         return;
@@ -434,9 +445,9 @@ namespace Melvoria.IQvitals.VitalsConnection
                         case StatusMessage.EnumDeviceMeasurementStatus.Interval:
                             m_DeviceStatus.NIBPStatus1 = StatusMessage.EnumNIBPStatus.Measuring;
                             queueReceivedMessage(copyDeviceStatus(m_DeviceStatus.Bytes));
-                            waitFor(3000, () => _AbortNIBP);
+                            waitFor(3000, aborted);
 
-                            if (_AbortNIBP)
+                            if (aborted())
                             {
                                 m_DeviceStatus.NIBPStatus1 = StatusMessage.EnumNIBPStatus.Aborted;
                                 return;
@@ -450,16 +461,16 @@ namespace Melvoria.IQvitals.VitalsConnection
 
                             nxtmeasure = DateTime.Now.AddMinutes(BP_INTERVAL_TIME);
                             waitingForNextRead = true;
-                            waitFor(1000 * 15, () => _AbortNIBP);
+                            waitFor(1000 * 15, aborted);
 
-                            if (_AbortNIBP)
+                            if (aborted())
                             {
                                 m_DeviceStatus.NIBPStatus1 = StatusMessage.EnumNIBPStatus.Aborted;
                                 return;
                             }
                             break;
                         case StatusMessage.EnumDeviceMeasurementStatus.Continuous:
-                            while (!_AbortNIBP)
+                            while (!aborted())
                             {
                                 m_DeviceStatus.NIBPStatus1 = StatusMessage.EnumNIBPStatus.Ready;
                                 m_DeviceStatus.Systolic = 110 + m_Random.Next(0, 20);
@@ -483,7 +494,7 @@ namespace Melvoria.IQvitals.VitalsConnection
                             }
                             break;
                         case StatusMessage.EnumDeviceMeasurementStatus.Averaging:
-                            while (!_AbortNIBP)
+                            while (!aborted())
                             {
                                 m_DeviceStatus.NIBPStatus1 = StatusMessage.EnumNIBPStatus.Ready;
                                 systolicValues.Enqueue(110 + m_Random.Next(0, 20));
@@ -530,6 +541,7 @@ namespace Melvoria.IQvitals.VitalsConnection
 
         void measureSpO2()
         {
+            int run = Interlocked.Increment(ref _SpO2Run);
             var th = Task.Run(() =>
             {
                 try
@@ -544,7 +556,7 @@ namespace Melvoria.IQvitals.VitalsConnection
                     {
                         lock (m_DeviceStatus)
                         {
-                            if (!m_DeviceStatus.SpO2SensorConnected || m_DeviceStatus.SpO2SensorOffPatient) break;
+                            if (!m_DeviceStatus.SpO2SensorConnected || m_DeviceStatus.SpO2SensorOffPatient || run != _SpO2Run) break;
                         }
                         var msg = new BlipPlythMessage();
                         msg.Blip = randomBlipData[randomBlipDataIdx];
@@ -570,7 +582,7 @@ namespace Melvoria.IQvitals.VitalsConnection
 
                                 do
                                 {
-                                    heartRate = m_DeviceStatus.HeartRate + m_Random.Next(-5, 5);
+                                    heartRate = m_DeviceStatus.HeartRate + m_Random.Next(-5, 6);
                                 }
                                 while (heartRate < 45 || heartRate > 110);
 
@@ -587,7 +599,7 @@ namespace Melvoria.IQvitals.VitalsConnection
 
                                 do
                                 {
-                                    spo2 = m_DeviceStatus.SpO2 + m_Random.Next(-2, 2);
+                                    spo2 = m_DeviceStatus.SpO2 + m_Random.Next(-2, 3);
                                 }
                                 while (spo2 < 90 || spo2 > 100);
 
@@ -710,7 +722,6 @@ namespace Melvoria.IQvitals.VitalsConnection
                     break;
 
                 case VitalsMessage.TransmitDataType.GET_DEVICE_STATUS:
-                    DefaultDeviceStatus();
                     bytes = m_DeviceStatus.Bytes;
                     break;
 
