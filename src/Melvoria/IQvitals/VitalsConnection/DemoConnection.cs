@@ -56,7 +56,7 @@ namespace Melvoria.IQvitals.VitalsConnection
 
         public WeightHeightSettingMessage WeightHeightSettings;
         public NIBPSettingsMessage NIBPSettings;
-        public SpO2SettingMessage Sp02Settings;
+        public SpO2SettingMessage SpO2Settings;
         public MonitorData MData;
         public GeneralSettingMessage _general;
 
@@ -116,7 +116,7 @@ namespace Melvoria.IQvitals.VitalsConnection
             if (wht != null && spo2 != null && status != null && aa != null && nibp != null && general != null && temp != null && pa != null)
             {
                 WeightHeightSettings = new WeightHeightSettingMessage(wht);
-                Sp02Settings = new SpO2SettingMessage(spo2);
+                SpO2Settings = new SpO2SettingMessage(spo2);
                 m_DeviceStatus = new StatusMessage(status);
                 NIBPSettings = new NIBPSettingsMessage(nibp);
                 _general = new GeneralSettingMessage(general);
@@ -212,7 +212,7 @@ namespace Melvoria.IQvitals.VitalsConnection
             temp.PlethysmographFeatureFlag = false;
             temp.SensitivityAlgorithm = SpO2SettingMessage.EnumAlgorithm.Maximum;
             temp.SpO2AveragingTime = SpO2SettingMessage.EnumAveragingTime.Sec2to4;
-            Sp02Settings = temp;
+            SpO2Settings = temp;
 
             SaveLastSetting(strSpO2, temp.Bytes);
         }
@@ -929,13 +929,13 @@ namespace Melvoria.IQvitals.VitalsConnection
                     break;
                 case VitalsMessage.TransmitDataType.SET_SPO2_SETTINGS:
                     var tempSpO2 = new SpO2SettingMessage(msg);
-                    Sp02Settings = tempSpO2;
-                    bytes = Sp02Settings.Bytes;
-                    SaveLastSetting(strSpO2, Sp02Settings.Bytes);
+                    SpO2Settings = tempSpO2;
+                    bytes = SpO2Settings.Bytes;
+                    SaveLastSetting(strSpO2, SpO2Settings.Bytes);
                     break;
 
                 case VitalsMessage.TransmitDataType.GET_SPO2_SETTINGS:
-                    bytes = Sp02Settings.Bytes;
+                    bytes = SpO2Settings.Bytes;
                     break;
 
                 case VitalsMessage.TransmitDataType.SET_AVAILABLE_SPO2_MODULETYPE:
@@ -945,9 +945,9 @@ namespace Melvoria.IQvitals.VitalsConnection
                     break;
 
                 case VitalsMessage.TransmitDataType.SET_ALARM_MODE:
-                    AlarmModeMessage aledMode = new AlarmModeMessage();
-                    aledMode.AlarmModeState = AlarmModeMessage.Mode.ADULT;
-                    bytes = aledMode.Bytes;
+                    AlarmModeMessage alarmMode = new AlarmModeMessage();
+                    alarmMode.AlarmModeState = AlarmModeMessage.Mode.ADULT;
+                    bytes = alarmMode.Bytes;
                     break;
 
                 case VitalsMessage.TransmitDataType.SET_NIBP_SESSION_INFO:
