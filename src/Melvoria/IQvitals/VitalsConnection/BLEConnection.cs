@@ -53,7 +53,7 @@ namespace Melvoria.IQvitals.VitalsConnection
             ConnectingStates.Add("Initiating handshake with IQvitals device");
             ConnectingStates.Add("Connected");
 
-            SetConnectingState((int)-1, null);
+            SetConnectingState(-1, null);
             if (_BLEConnectors == null)
             {
                 _BLEConnectors = new List<BLEConnectorBase>();
@@ -243,8 +243,7 @@ namespace Melvoria.IQvitals.VitalsConnection
                 Array.Copy(data, startDataIndex, tmpData, 5, dataSize);
                 startDataIndex += dataSize;
 
-                byte tmpMessageIndex = messageIndex++;
-                if (tmpMessageIndex > 0)
+                if (messageIndex++ > 0)
                     Thread.Sleep(100);
 
                 _BLEConnector.Write(tmpData);

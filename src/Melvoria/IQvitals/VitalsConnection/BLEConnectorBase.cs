@@ -6,6 +6,7 @@
  * in-progress message.
  */
 using System;
+using System.Linq;
 using System.Text;
 
 namespace Melvoria.IQvitals.VitalsConnection
@@ -189,15 +190,14 @@ namespace Melvoria.IQvitals.VitalsConnection
                 // the state but raises nothing.
                 if (b[4] == SINGLE_FRAME_ID)
                 {
-                    byte[] msgDataBytes = new byte[b[3]];
-                    msgDataBytes = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Take(System.Linq.Enumerable.Skip(b, 5), b[3]));
+                    byte[] msgDataBytes = b.Skip(5).Take(b[3]).ToArray();
                     if( msgDataBytes.Length != 0 )
                         FireMessageReceived(msgDataBytes);
                     inProcessDataOffset = 0;
                 }
                 else if ((b[4] & CONTINUOUS_FRAME_ID) != 0)
                 {
-                    Buffer.BlockCopy(System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Take(System.Linq.Enumerable.Skip(b, 5), b[3])), 0, inProcessParsedMessageData, inProcessDataOffset, b[3]);
+                    Buffer.BlockCopy(b.Skip(5).Take(b[3]).ToArray(), 0, inProcessParsedMessageData, inProcessDataOffset, b[3]);
                     inProcessDataOffset += b[3];
                 }
                 else if ((b[4] & LAST_FRAME_ID) != 0)
@@ -206,7 +206,7 @@ namespace Melvoria.IQvitals.VitalsConnection
                     // finalMsg is sized to fit, so the last payload needs no buffer check.
                     var finalMsg = new byte[inProcessDataOffset + b[3]];
                     Buffer.BlockCopy(inProcessParsedMessageData, 0, finalMsg, 0, inProcessDataOffset);
-                    Buffer.BlockCopy(System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Take(System.Linq.Enumerable.Skip(b, 5), b[3])), 0, finalMsg, inProcessDataOffset, b[3]);
+                    Buffer.BlockCopy(b.Skip(5).Take(b[3]).ToArray(), 0, finalMsg, inProcessDataOffset, b[3]);
                     inProcessDataOffset = 0;
                     if( finalMsg.Length != 0)
                         FireMessageReceived(finalMsg);

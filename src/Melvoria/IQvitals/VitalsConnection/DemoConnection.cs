@@ -339,19 +339,19 @@ namespace Melvoria.IQvitals.VitalsConnection
 
         byte[] copyDeviceStatus(byte[] old_msg)
         {
-            VitalsMessage m = (VitalsMessage)(new StatusMessage());
+            VitalsMessage m = new StatusMessage();
             Array.Copy(old_msg, m.Bytes, old_msg.Length);
 
             return m.Bytes;
         }
         void sendInitialMessages()
         {
-            var th1 = Task.Run(() =>
+            Task.Run(() =>
             {
                 queueReceivedMessage(m_DeviceStatus.Bytes);
             });
 
-            var th2 = Task.Run(() =>
+            Task.Run(() =>
             {
                 try
                 {
@@ -406,7 +406,7 @@ namespace Melvoria.IQvitals.VitalsConnection
             // A newer measurement ends this one quietly, as a terminate does.
             int run = Interlocked.Increment(ref _BPRun);
             Func<bool> aborted = () => { if (run != _BPRun) throw new TerminatedException(); return _AbortNIBP; };
-            var th = Task.Run(() =>
+            Task.Run(() =>
             {
                 try
                 {
@@ -542,7 +542,7 @@ namespace Melvoria.IQvitals.VitalsConnection
         void measureSpO2()
         {
             int run = Interlocked.Increment(ref _SpO2Run);
-            var th = Task.Run(() =>
+            Task.Run(() =>
             {
                 try
                 {
@@ -737,7 +737,7 @@ namespace Melvoria.IQvitals.VitalsConnection
                     version.BoardID = request.BoardID;
                     version.MajorVersion = 0;
                     version.MinorVersion = (byte)(request.BoardID);
-                    version.IncidentalVersion = (byte)3;
+                    version.IncidentalVersion = 3;
                     bytes = version.Bytes;
                     break;
 

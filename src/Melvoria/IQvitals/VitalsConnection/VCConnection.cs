@@ -133,7 +133,7 @@ namespace Melvoria.IQvitals.VitalsConnection
 
             // Send 'D'isconnected message...
             byte[] msg = MakeOutOfBandMsg('D');
-            bool brc = WriteMessageToIQPath(msg);
+            WriteMessageToIQPath(msg);
             System.Threading.Thread.Sleep(20);
 
             // Clean up the VC WTS handlez
@@ -146,7 +146,7 @@ namespace Melvoria.IQvitals.VitalsConnection
             lock (_ReceiveQueue)
             {
                 if (_ReceiveQueue.Count > 0)
-                    data = (byte[])_ReceiveQueue.Dequeue();
+                    data = _ReceiveQueue.Dequeue();
             }
             return data;
         }

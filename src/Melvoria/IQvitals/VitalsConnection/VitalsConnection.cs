@@ -57,7 +57,7 @@ namespace Melvoria.IQvitals.VitalsConnection
                                 // CodeBase is a file URI. After GetDirectoryName its prefix reads
                                 // file:\, and the next line strips that prefix to leave a plain
                                 // folder path.
-                                _logfilename = _logfilename = Path.GetDirectoryName(
+                                _logfilename = Path.GetDirectoryName(
                                        Assembly.GetExecutingAssembly().GetName().CodeBase);
                                 _logfilename = _logfilename.Replace(@"file:\", "") + @"\msglogs";
                                 if (!Directory.Exists(_logfilename))

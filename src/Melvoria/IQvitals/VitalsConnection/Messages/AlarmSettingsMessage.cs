@@ -22,7 +22,7 @@ namespace Melvoria.IQvitals.VitalsConnection.Messages
 
         public bool AlarmsFeature
         {
-            get { return Convert.ToInt32(BitOperator.GetBits(_Msg[1], 4, 1)) == 1? true: false; }
+            get { return BitOperator.GetBits(_Msg[1], 4, 1) == 1? true: false; }
             set { _Msg[1] = BitOperator.SetBits(_Msg[1], (value ? 1 : 0), 4, 1); }
         }
         public bool SpO2SIQAlertsFeature

@@ -16,7 +16,7 @@ namespace Melvoria.IQvitals.VitalsConnection.Messages
 
         #region Properties
         public override string Name { get { return "BLE Configuration"; } }
-        public bool IsFactoryDefault { get { return (!(((BitOperator.GetBits<int>(_Msg[1], 7, 1)) == 1) ? true : false)); } set { _Msg[1] = BitOperator.SetBits<int>(_Msg[1], (value ? 0 : 1), 7, 1); } }
+        public bool IsFactoryDefault { get { return BitOperator.GetBits<int>(_Msg[1], 7, 1) != 1; } set { _Msg[1] = BitOperator.SetBits<int>(_Msg[1], (value ? 0 : 1), 7, 1); } }
         public int Attenuation { get { return (BitOperator.GetBits<int>(_Msg[1], 0, 5)); } set { _Msg[1] = BitOperator.SetBits<int>(_Msg[1], value, 0, 5); } }
         public dBm TransmitPower { get { return (BitOperator.GetBits<dBm>(_Msg[2], 0, 2)); } set { _Msg[2] = BitOperator.SetBits<dBm>(_Msg[2], value, 0, 2); } }
 

@@ -413,25 +413,25 @@ namespace Melvoria.IQvitals.VitalsConnection.Messages
         /// </summary>
         public bool WeightEnabled
         {
-            get { return Convert.ToInt32(BitOperator.GetBits(_Msg[1], 5, 1)) == 1 ? true : false; }
+            get { return BitOperator.GetBits(_Msg[1], 5, 1) == 1 ? true : false; }
             set { _Msg[1] = BitOperator.SetBits(_Msg[1], value ? 1 : 0, 5, 1); }
         }
 
         public bool HeightEnabled
         {
-            get { return Convert.ToInt32(BitOperator.GetBits(_Msg[1], 4, 1)) == 1 ? true : false; }
+            get { return BitOperator.GetBits(_Msg[1], 4, 1) == 1 ? true : false; }
             set { _Msg[1] = BitOperator.SetBits(_Msg[1], value ? 1 : 0, 4, 1); }
         }
 
         public bool BMIEnabled
         {
-            get { return Convert.ToInt32(BitOperator.GetBits(_Msg[1], 3, 1)) == 1 ? true : false; }
+            get { return BitOperator.GetBits(_Msg[1], 3, 1) == 1 ? true : false; }
             set { _Msg[1] = BitOperator.SetBits(_Msg[1], value ? 1 : 0, 3, 1); }
         }
 
         public bool Table625Enabled
         {
-            get { return Convert.ToInt32(BitOperator.GetBits(_Msg[1], 2, 1)) == 1 ? true : false; }
+            get { return BitOperator.GetBits(_Msg[1], 2, 1) == 1 ? true : false; }
             set { _Msg[1] = BitOperator.SetBits(_Msg[1], value ? 1 : 0, 2, 1); }
         }
 

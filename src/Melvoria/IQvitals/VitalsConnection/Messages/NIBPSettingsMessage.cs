@@ -50,7 +50,7 @@ namespace Melvoria.IQvitals.VitalsConnection.Messages
 		public bool MAPEnableFlag
 		{
 			get { return ((BitOperator.GetBits(_Msg[1], 4, 1)) == 1); }
-			set { _Msg[1] = BitOperator.SetBits(_Msg[1], value ? 1 : +0, 4, 1); }
+			set { _Msg[1] = BitOperator.SetBits(_Msg[1], value ? 1 : 0, 4, 1); }
 		}
 
 		public ReadingMethodEnum NIBPReadingMethod
