@@ -222,11 +222,11 @@ namespace Melvoria.IQvitals.VitalsConnection
                 if(dataSize > MAX_PAYLOAD)
                 {
                     dataSize = MAX_PAYLOAD;
-                    msgType |= 0x20;
+                    msgType |= BLEConnectorBase.CONTINUOUS_FRAME_ID;
                 }
                 else
                 {
-                    msgType |= (byte)((messageIndex == 0) ? 0x10 : 0x40);
+                    msgType |= (messageIndex == 0) ? BLEConnectorBase.SINGLE_FRAME_ID : BLEConnectorBase.LAST_FRAME_ID;
                 }
 
                 byte[] tmpData = new byte[dataSize + 5];

@@ -284,18 +284,18 @@ namespace Melvoria.IQvitals.VitalsConnection
             temp.SpO2SIQAlertsFeature = false;
             temp.DisplayAlarmThresholds = false;
             temp.AlarmMode = mode;
-            temp.SystolicAlarmHighThreshold = (int)mode == 0 ? 123 : 100;
-            temp.SystolicAlarmLowThreshold = (int)mode == 0 ? 123 : 100;
-            temp.DiastolicAlarmHighThreshold = (int)mode == 0 ? 123 : 100;
-            temp.DiastolicAlarmLowThreshold = (int)mode == 0 ? 124 : 100;
-            temp.MAPAlarmHighThreshold = (int)mode == 0 ? 12 : 10;
-            temp.MAPAlarmLowThreshold = (int)mode == 0 ? 10 : 12;
-            temp.SpO2AlarmHighThreshold = (int)mode == 0 ? 11 : 13;
-            temp.SpO2AlarmLowThreshold = (int)mode == 0 ? 10 : 8;
-            temp.PulseRateAlarmHighThreshold = (int)mode == 0 ? 120 : 100;
-            temp.PulseRateAlarmLowThreshold = (int)mode == 0 ? 90 : 80;
-            temp.TemperatureAlarmHighThreshold = (int)mode == 0 ? 45 : 50;
-            temp.TemperatureAlarmLowThreshold = (int)mode == 0 ? 30 : 40;
+            temp.SystolicAlarmHighThreshold = mode == AlarmSettingsMessage.AlarmModeEnum.Adult ? 123 : 100;
+            temp.SystolicAlarmLowThreshold = mode == AlarmSettingsMessage.AlarmModeEnum.Adult ? 123 : 100;
+            temp.DiastolicAlarmHighThreshold = mode == AlarmSettingsMessage.AlarmModeEnum.Adult ? 123 : 100;
+            temp.DiastolicAlarmLowThreshold = mode == AlarmSettingsMessage.AlarmModeEnum.Adult ? 124 : 100;
+            temp.MAPAlarmHighThreshold = mode == AlarmSettingsMessage.AlarmModeEnum.Adult ? 12 : 10;
+            temp.MAPAlarmLowThreshold = mode == AlarmSettingsMessage.AlarmModeEnum.Adult ? 10 : 12;
+            temp.SpO2AlarmHighThreshold = mode == AlarmSettingsMessage.AlarmModeEnum.Adult ? 11 : 13;
+            temp.SpO2AlarmLowThreshold = mode == AlarmSettingsMessage.AlarmModeEnum.Adult ? 10 : 8;
+            temp.PulseRateAlarmHighThreshold = mode == AlarmSettingsMessage.AlarmModeEnum.Adult ? 120 : 100;
+            temp.PulseRateAlarmLowThreshold = mode == AlarmSettingsMessage.AlarmModeEnum.Adult ? 90 : 80;
+            temp.TemperatureAlarmHighThreshold = mode == AlarmSettingsMessage.AlarmModeEnum.Adult ? 45 : 50;
+            temp.TemperatureAlarmLowThreshold = mode == AlarmSettingsMessage.AlarmModeEnum.Adult ? 30 : 40;
             AlarmSettings = temp;
 
             if (mode == AlarmSettingsMessage.AlarmModeEnum.Adult)
