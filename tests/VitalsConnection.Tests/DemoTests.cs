@@ -6,7 +6,7 @@ using Melvoria.IQvitals.VitalsConnection.Messages;
 using Microsoft.Win32;
 using Xunit;
 
-/// <summary> Jobs 1 to 6, through VitalsConnection with ConnectToDemo, as a host joins it. </summary>
+/// <summary> The demo monitor, through VitalsConnection with ConnectToDemo, as a host joins it. </summary>
 public class DemoTests
 {
     [Fact]

@@ -8,7 +8,7 @@ using Melvoria.IQvitals.VitalsConnection;
 using Melvoria.IQvitals.VitalsConnection.Messages;
 using Xunit;
 
-/// <summary> Jobs 9 to 11: the BLE and virtual-channel links against their stand-ins in stubs/. </summary>
+/// <summary> The BLE and virtual-channel links against their stand-ins in stubs/. </summary>
 public class LinkTests
 {
     private static readonly string Output = AppDomain.CurrentDomain.BaseDirectory;
