@@ -284,21 +284,22 @@ namespace Melvoria.IQvitals.VitalsConnection
             temp.SpO2SIQAlertsFeature = false;
             temp.DisplayAlarmThresholds = false;
             temp.AlarmMode = mode;
-            temp.SystolicAlarmHighThreshold = mode == AlarmSettingsMessage.AlarmModeEnum.Adult ? 123 : 100;
-            temp.SystolicAlarmLowThreshold = mode == AlarmSettingsMessage.AlarmModeEnum.Adult ? 123 : 100;
-            temp.DiastolicAlarmHighThreshold = mode == AlarmSettingsMessage.AlarmModeEnum.Adult ? 123 : 100;
-            temp.DiastolicAlarmLowThreshold = mode == AlarmSettingsMessage.AlarmModeEnum.Adult ? 124 : 100;
-            temp.MAPAlarmHighThreshold = mode == AlarmSettingsMessage.AlarmModeEnum.Adult ? 12 : 10;
-            temp.MAPAlarmLowThreshold = mode == AlarmSettingsMessage.AlarmModeEnum.Adult ? 10 : 12;
-            temp.SpO2AlarmHighThreshold = mode == AlarmSettingsMessage.AlarmModeEnum.Adult ? 11 : 13;
-            temp.SpO2AlarmLowThreshold = mode == AlarmSettingsMessage.AlarmModeEnum.Adult ? 10 : 8;
-            temp.PulseRateAlarmHighThreshold = mode == AlarmSettingsMessage.AlarmModeEnum.Adult ? 120 : 100;
-            temp.PulseRateAlarmLowThreshold = mode == AlarmSettingsMessage.AlarmModeEnum.Adult ? 90 : 80;
-            temp.TemperatureAlarmHighThreshold = mode == AlarmSettingsMessage.AlarmModeEnum.Adult ? 45 : 50;
-            temp.TemperatureAlarmLowThreshold = mode == AlarmSettingsMessage.AlarmModeEnum.Adult ? 30 : 40;
+            bool adult = mode == AlarmSettingsMessage.AlarmModeEnum.Adult;
+            temp.SystolicAlarmHighThreshold = adult ? 123 : 100;
+            temp.SystolicAlarmLowThreshold = adult ? 123 : 100;
+            temp.DiastolicAlarmHighThreshold = adult ? 123 : 100;
+            temp.DiastolicAlarmLowThreshold = adult ? 124 : 100;
+            temp.MAPAlarmHighThreshold = adult ? 12 : 10;
+            temp.MAPAlarmLowThreshold = adult ? 10 : 12;
+            temp.SpO2AlarmHighThreshold = adult ? 11 : 13;
+            temp.SpO2AlarmLowThreshold = adult ? 10 : 8;
+            temp.PulseRateAlarmHighThreshold = adult ? 120 : 100;
+            temp.PulseRateAlarmLowThreshold = adult ? 90 : 80;
+            temp.TemperatureAlarmHighThreshold = adult ? 45 : 50;
+            temp.TemperatureAlarmLowThreshold = adult ? 30 : 40;
             AlarmSettings = temp;
 
-            if (mode == AlarmSettingsMessage.AlarmModeEnum.Adult)
+            if (adult)
                 SaveLastSetting(strAdultAlarm, AlarmSettings.Bytes);
             else
                 SaveLastSetting(strPediatricAlarm, AlarmSettings.Bytes);
