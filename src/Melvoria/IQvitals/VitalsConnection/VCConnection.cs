@@ -63,13 +63,10 @@ namespace Melvoria.IQvitals.VitalsConnection
                             }
                         }
                         // we have a connection...
-                        {
-                            byte[] msg = MakeOutOfBandMsg('C');  // Send 'C'onnect message
-                            var result = WriteMessageToIQPath(msg);
-                            if (!result)
-                                CloseVirtualChannel();
-                            System.Threading.Thread.Sleep(10);
-                        }
+                        byte[] msg = MakeOutOfBandMsg('C');  // Send 'C'onnect message
+                        if (!WriteMessageToIQPath(msg))
+                            CloseVirtualChannel();
+                        System.Threading.Thread.Sleep(10);
                     }
 
                     if (VC_Handle != IntPtr.Zero)
