@@ -636,9 +636,9 @@ namespace Melvoria.IQvitals.VitalsConnection
                 // changes.
                 lock (_ConnectionsList)
                 {
-                    foreach (ConnectionBase connection1 in _ConnectionsList)
+                    foreach (ConnectionBase candidate in _ConnectionsList)
                     {
-                        if (connection1 == _Connection)
+                        if (candidate == _Connection)
                         {
                             // break here if already have connection since this may be:
                             // 1. Connected after losing channel or timing out (which terminates connection)
@@ -647,7 +647,7 @@ namespace Melvoria.IQvitals.VitalsConnection
                             //    but hasn't taken too long to give a Disconnected message
                             break;
                         }
-                        if (connection1 == which)
+                        if (candidate == which)
                         {
                             ConnectionBase previous = _Connection;
                             // The replaced link is stopped on its own task, so its Disconnected
