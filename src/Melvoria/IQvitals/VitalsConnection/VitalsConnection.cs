@@ -416,7 +416,7 @@ namespace Melvoria.IQvitals.VitalsConnection
                             object objectValue = rmk.GetValue(thincli, "");
                             if (objectValue != null)
                             {
-                                envtype = rmk.GetValue(thincli, "").ToString();
+                                envtype = objectValue.ToString();
                                 if (!envoptions.Contains(envtype.ToUpper())) envtype = "";
                             }
                             rmk.Close();
@@ -604,17 +604,10 @@ namespace Melvoria.IQvitals.VitalsConnection
                         fireStateChanged(ConnectionState.Connecting);
                         lock (_ConnectionsList)
                         {
-                            try
+                            foreach (ConnectionBase connection in _ConnectionsList)
                             {
-                                foreach (ConnectionBase connection in _ConnectionsList)
-                                {
-                                    if (connection.State == ConnectionState.Disconnected)
-                                        connection.Connect();    // sets status= Connecting doesn't send StateChanged handler
-                                }
-                            }
-                            catch
-                            {
-                                throw;
+                                if (connection.State == ConnectionState.Disconnected)
+                                    connection.Connect();    // sets status= Connecting doesn't send StateChanged handler
                             }
                         }
                     });
