@@ -257,9 +257,7 @@ namespace Melvoria.IQvitals.VitalsConnection
             if (State == ConnectionState.Connected)
             {
                 BLEDeviceMessage m = new BLEDeviceMessage();
-                {
-                    m.Setting = (pause ? BLEDeviceMessage.SettingEnum.Pause : BLEDeviceMessage.SettingEnum.Resume);
-                };
+                m.Setting = (pause ? BLEDeviceMessage.SettingEnum.Pause : BLEDeviceMessage.SettingEnum.Resume);
                 SendMessage(m);
             }
         }
