@@ -688,7 +688,7 @@ namespace Melvoria.IQvitals.VitalsConnection
 
         private void bgLib_BLEEventConnectionStatus(object sender, Bluegiga.BLE.Events.Connection.StatusEventArgs e)
         {
-            byte[] x = bgLib.BLECommandConnectionDisconnect(e.connection);
+            bgLib.BLECommandConnectionDisconnect(e.connection);
         }
 
         public void WriteAttributeEvent(object sender, Bluegiga.BLE.Responses.ATTClient.AttributeWriteEventArgs e)
