@@ -146,14 +146,14 @@ namespace Melvoria.IQvitals.VitalsConnection.Messages
                     if (s.Length % 2 != 0)
                         throw new Exception("Passed hex string has an odd number of characters");
 
-                    string s1 = string.Copy(s);
+                    string rest = s;
                     // Consumes two characters per pass and writes them to consecutive bytes from
                     // index 0: "5701" sets _Msg[0] to 0x57 and _Msg[1] to 0x01. A shorter string
                     // leaves the remaining bytes as they were, and a longer one indexes past the
                     // array inside the try, so it surfaces as the invalid-hex exception below.
-                    for (int b = 0; s1.Length > 0; s1 = s1.Substring(2), b++)
+                    for (int b = 0; rest.Length > 0; rest = rest.Substring(2), b++)
                     {
-                        string bh = s1.Substring(0, 2);
+                        string bh = rest.Substring(0, 2);
                         // Bytes written before a bad pair are kept, so a failed assignment can
                         // leave the message partly changed.
                         try
