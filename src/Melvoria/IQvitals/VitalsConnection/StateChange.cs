@@ -1,5 +1,3 @@
-using System.Runtime.CompilerServices;
-
 namespace Melvoria.IQvitals.VitalsConnection
 {
     /// <summary> Used for connection status events. </summary>

@@ -13,7 +13,6 @@ using System.Text;
 
 using System.ComponentModel;
 using System.Globalization;
-using System.Runtime.CompilerServices;
 
 namespace Melvoria.IQvitals.VitalsConnection.Messages
 {

@@ -2,8 +2,6 @@
  * Passes log text to whatever LoggerFunc is assigned to TheLogger; while it is null, Log drops the
  * message.
  */
-using System.Runtime.CompilerServices;
-
 namespace Melvoria.IQvitals.Zone.Connection
 {
     public static class Logger
